@@ -49,6 +49,9 @@ namespace UnityEngine
             ClearInput();
         }
 
+        /// <summary>The active scene objects, in the order they were made.</summary>
+        public static GameObject[] SceneObjects() { return objects.FindAll(o => o.live).ToArray(); }
+
         /// <summary>An object outside the scene, to be cloned with Instantiate.</summary>
         public static GameObject Prefab(string name) { return new GameObject(name, false); }
 
