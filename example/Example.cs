@@ -16,7 +16,11 @@ public static class Example
         Scenes.Register();
         Host.LoadLevel("MainMenuScene");
         string line;
-        while ((line = Console.ReadLine()) != null) Do(line);
+        while ((line = Console.ReadLine()) != null)
+        {
+            try { Do(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Do("help"); }
+        }
     }
 
     /// <summary>tap X Y, hold X Y S, drag DX DY, back, wait S, show.</summary>

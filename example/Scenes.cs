@@ -92,10 +92,11 @@ public static class Scenes
         return gun;
     }
 
-    static GameObject Projectile(string name)
+    static GameObject Projectile<T>(string name) where T : MonoBehaviour, new()
     {
         GameObject shot = Host.Prefab(name);
         shot.AddComponent<Rigidbody>();
+        shot.AddComponent<T>();
         return shot;
     }
 
@@ -104,6 +105,14 @@ public static class Scenes
         new GameObject("Broadcaster").AddComponent<EventBroadcaster>();
         GameObject sound = new GameObject("SoundManager");
         sound.AddComponent<AudioSource>();
+        SoundManager sounds = sound.AddComponent<SoundManager>();
+        sounds.EnemyFireSound = Named<AudioClip>("enemy fire");
+        sounds.EnemyDieSound = Named<AudioClip>("enemy die");
+        sounds.PlayerGunSound = Named<AudioClip>("player gun");
+        sounds.HeliGunSound = Named<AudioClip>("heli gun");
+        sounds.HeliBlastSound = Named<AudioClip>("heli blast");
+        sounds.LauncherFireSound = Named<AudioClip>("launcher fire");
+        sounds.ThunderSound = Named<AudioClip>("thunder");
         Solid("Player", "Player", new Vector3(0, -2, 0), new Vector3(2, 2, 2));
 
         Camera hudCamera = ScreenCamera("HudCamera");
@@ -123,8 +132,8 @@ public static class Scenes
         bazooka.SetActive(false);
         Make("M4GunBulletSpawn", Vector3.zero);
         Make("LaucherBulletSpawn", Vector3.zero);
-        GameObject bullet = Projectile("PlayerBullet");
-        GameObject rocket = Projectile("Rocket");
+        GameObject bullet = Projectile<PlayerProjectileHandler>("PlayerBullet");
+        GameObject rocket = Projectile<PlayerProjectileHandler>("Rocket");
         Aimed("Minigun1").AddComponent<Gun2ShootBullet>().projectile = bullet;
         Aimed("Minigun2").AddComponent<Gun2ShootBullet>().projectile = bullet;
         LauncherShootBullet launcher = Aimed("RocketLauncher").AddComponent<LauncherShootBullet>();
@@ -155,8 +164,7 @@ public static class Scenes
         heliPositions.heliInitialPositions = Enumerable.Range(0, 4).Select(k => Make("HeliStart" + k, Bearing(90 * k, 400)).transform).ToArray();
         heliPositions.heliPositions = Enumerable.Range(0, 12).Select(k => Make("HeliSlot" + k, Bearing(5 + 30 * k, 150)).transform).ToArray();
 
-        GameObject heliBullet = Projectile("HeliBullet");
-        heliBullet.AddComponent<HeliGunProjectileHandler>();
+        GameObject heliBullet = Projectile<HeliGunProjectileHandler>("HeliBullet");
         GameObject blast = Host.Prefab("HeliBlast");
         int[] helis = { 0, 1, 1, 2, 3, 3, 5, 5, 6, 7 }, tanks = { 0, 0, 1, 2, 2, 3, 2, 3, 2, 3 };
         GameObject[] objectives = new GameObject[10];

@@ -119,6 +119,7 @@ public class GameControllerScript : MonoBehaviour {
     }
     void Update () 
     {
+        Constants.TimeForWave -= Time.deltaTime;
 
         EnemyKilledText.text = "Enemy :" + NoOfEnemiesDestroyed + "/" + TargetNoOfLevelEnemies;
         HeliDestroyedText.text = "Heli :" + noOfHelisDestroyed + "/"+taregetNoOfLevelHelis;

@@ -15,6 +15,6 @@ public class GameOverScoreScript : MonoBehaviour {
     // The controller is found by name every frame, so without an object named GameController this
     // line throws.
     ScoreText.text =  GameObject.Find("GameController").GetComponent<GameControllerScript>().Score.ToString();
-    BestScore.text =  GameObject.Find("GameController").GetComponent<GameControllerScript>().Score.ToString();
+    BestScore.text =  PlayerPrefs.GetFloat(Constants.BEST_SCORE).ToString();
   }
 }

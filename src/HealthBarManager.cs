@@ -10,7 +10,8 @@ public class HealthBarManager : MonoBehaviour
     {
         renderer = HealthBar.GetComponent<Renderer>();
         
-            // Soldier and tank hits both shrink the bar, each by its own damage factor.
+            // Helicopter, soldier and tank hits all shrink the bar, each by its own damage factor.
+            EventBroadcaster.BulletCollidingPlayer += ManageHealthBar;
             EventBroadcaster.SoldierBulletCollidingPlayerEvent += ManageHealthBar;
             EventBroadcaster.TankBulletCollidingPlayerEvent += ManageHealthBar2;
     }

@@ -31,7 +31,8 @@ public class ComponentTests
     [Fact]
     public void LightningFlashesThreeTimesEveryFifteenSecondsAndEndsDark()
     {
-        new GameObject("SoundManager");
+        new GameObject("SoundManager").AddComponent<SoundManager>().ThunderSound = new AudioClip { name = "thunder" };
+        GameObject.Find("SoundManager").AddComponent<AudioSource>();
         GameObject light = new GameObject("EffectLight");
         light.SetActive(false);
         EnableCounter flashes = light.AddComponent<EnableCounter>();
@@ -40,6 +41,7 @@ public class ComponentTests
         Host.Run(1.8f);
         Assert.Equal(3, flashes.count);
         Assert.False(light.activeSelf);
+        Assert.Single(Host.Log, "sound: thunder");
         Host.Run(15);
         Assert.Equal(6, flashes.count);
         Assert.False(light.activeSelf);
