@@ -59,7 +59,7 @@ public static class Scenes
     }
 
     /// <summary>The point at this bearing and distance from the guns, at their height.</summary>
-    public static Vector3 Bearing(float degrees, float distance)
+    static Vector3 Bearing(float degrees, float distance)
     {
         double a = degrees * Math.PI / 180;
         return new Vector3((float)(-Math.Sin(a) * distance), 0, (float)(-Math.Cos(a) * distance));

@@ -31,6 +31,13 @@ public class PlayTests
     static int Taken() { return GameObject.Find("EnemySoldierPositions").GetComponent<EnemyPositionController>().EnemySoldierInitialPositionDictionary.Values.Count(free => !free); }
     static float Bar() { return GameObject.Find("HealthBar").transform.localScale.x; }
 
+    /// <summary>How far the object's forward is from the direction to the player.</summary>
+    static float OffPlayer(GameObject o)
+    {
+        Vector3 toPlayer = GameObject.Find("Player").transform.position - o.transform.position;
+        return Vector3.Distance(o.transform.TransformDirection(Vector3.forward), toPlayer * (1 / toPlayer.magnitude));
+    }
+
     /// <summary>Fires the player's bullet prefab at the target from 20 in front of it.</summary>
     static void Shoot(GameObject target, int bullets = 2)
     {
@@ -102,8 +109,7 @@ public class PlayTests
         Assert.Equal(1 - 5 / 500f, Bar(), 4);
         Assert.Equal(5, Count("sound: enemy fire"));
         GameObject soldier = Soldiers()[0];
-        Vector3 toPlayer = new Vector3(0, -2, 0) - soldier.transform.position;
-        Assert.Equal(0, Vector3.Distance(soldier.transform.TransformDirection(Vector3.forward), toPlayer * (1 / toPlayer.magnitude)), 3);
+        Assert.Equal(0, OffPlayer(soldier), 3);
     }
 
     [Fact]
@@ -160,8 +166,7 @@ public class PlayTests
         int slot = slots.heliPositionsDictionary.Single(s => !s.Value).Key;
         for (int i = 0; i < 300 && Vector3.Distance(heli.transform.position, slots.heliPositions[slot].position) > 0.01f; i++) Host.Frame();
         Host.Run(1.1f);
-        Vector3 toPlayer = new Vector3(0, -2, 0) - heli.transform.position;
-        Assert.Equal(0, Vector3.Distance(heli.transform.TransformDirection(Vector3.forward), toPlayer * (1 / toPlayer.magnitude)), 2);
+        Assert.Equal(0, OffPlayer(heli), 2);
         Host.Run(2.6f);
         Assert.Equal(1, Count("sound: heli gun"));
         Assert.InRange(Constants.PlayerHealth, 480, 485);
