@@ -156,7 +156,7 @@ public static class Scenes
             IdleAnimations = new[] { Named<AnimationClip>("Idle1"), Named<AnimationClip>("Idle2"), Named<AnimationClip>("Idle3") }
         };
 
-        // Soldiers spawn 100 away at every 10 degrees; the pick never takes the last point.
+        // Soldiers spawn 100 away at every 10 degrees.
         new GameObject("EnemySoldierPositions").AddComponent<EnemyPositionController>().EnemySoldierInitialPositions =
             Enumerable.Range(0, 36).Select(k => Make("SoldierSpawn" + k, Bearing(10 * k, 100)).transform).ToArray();
         // Helicopters come in from 400 away and take slots 150 away at 5, 35, 65, ... degrees.

@@ -105,12 +105,12 @@ public class CivilFighterEnemyScript : MonoBehaviour {
 
         EnemySoldierInitialpositions = GameObject.Find("EnemySoldierPositions").GetComponent<EnemyPositionController>().EnemySoldierInitialPositions;
         
-        EnemyInitialPositionIndex = Random.Range(0, EnemySoldierInitialpositions.Length - 1);
+        EnemyInitialPositionIndex = Random.Range(0, EnemySoldierInitialpositions.Length);
         // Redraws until it lands on a slot marked free, so two soldiers never share a start point.
         // The loop only ends while at least one slot is free.
         while (!GameObject.Find("EnemySoldierPositions").GetComponent<EnemyPositionController>().EnemySoldierInitialPositionDictionary[EnemyInitialPositionIndex])
         {
-            EnemyInitialPositionIndex = Random.Range(0, EnemySoldierInitialpositions.Length - 1);
+            EnemyInitialPositionIndex = Random.Range(0, EnemySoldierInitialpositions.Length);
         }
 
         // Marks the slot taken. Update hands it back once the soldier is destroyed.
@@ -134,7 +134,8 @@ public class CivilFighterEnemyScript : MonoBehaviour {
 
         float distance = Vector3.Distance(target.transform.position, gameObject.transform.position);
         // Within 200 units the soldier stops patrolling and fires. At exactly 200 neither branch
-        // runs.
+        // runs. Out of range it holds its fire.
+        isFiring = false;
         if (distance < 200)
         {
             gameObject.transform.LookAt(Player);

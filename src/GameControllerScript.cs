@@ -116,6 +116,10 @@ public class GameControllerScript : MonoBehaviour {
 
     void OnDisable()
     {
+        EventBroadcaster.HeliDestroyedEventMsg -= HeliDestroyed;
+        EventBroadcaster.TankDestroyedEventMsg -= TanksDestroyed;
+        EventBroadcaster.EnemySoldierDestroyedEventMsg -= EnemyDestroyed;
+        EventBroadcaster.NewLevelStartedEvent -= NewLevelStarted;
     }
     void Update () 
     {
@@ -145,10 +149,10 @@ public class GameControllerScript : MonoBehaviour {
             Constants.IsLevelCompleted = true;
 			StartNewLevel();
 		}
-		else if (Constants.PlayerHealth < 0 || 
+		else if (Constants.PlayerHealth <= 0 || 
 			(Constants.TimeForWave <= 0.5f))
         {
-			// The isGameOver check keeps GameOver from running more than once when health is below
+			// The isGameOver check keeps GameOver from running more than once when health is at or below
 			// zero or the wave timer is at 0.5 s or less.
 			if(Constants.isGameOver == false)
             {

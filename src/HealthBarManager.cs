@@ -21,6 +21,13 @@ public class HealthBarManager : MonoBehaviour
     {
 
     }
+
+    void OnDestroy()
+    {
+        EventBroadcaster.BulletCollidingPlayer -= ManageHealthBar;
+        EventBroadcaster.SoldierBulletCollidingPlayerEvent -= ManageHealthBar;
+        EventBroadcaster.TankBulletCollidingPlayerEvent -= ManageHealthBar2;
+    }
     public void ManageHealthBar()
     {
         // Shrink per hit as a fraction of full width. A hit factor of 10 over a total health of

@@ -37,6 +37,7 @@ public class HelicopterMoveTo : MonoBehaviour
 
     public Transform[] heliInitialPositions;
     public bool isDestroyed = false;
+    bool isSlotReleased = false;
     bool isFiringSoundPlaying = false;
      List<int> heliPositionsAvailableIndexes = new List<int>();
 
@@ -62,14 +63,14 @@ public class HelicopterMoveTo : MonoBehaviour
         heliFireTimer = CreateTimer(0.1f);
         heliFireDurationTimer = CreateTimer(2);
 
-        int heliInitialPositionsIndex = UnityEngine.Random.Range(0, heliInitialPositions.Length - 1);
+        int heliInitialPositionsIndex = UnityEngine.Random.Range(0, heliInitialPositions.Length);
         this.gameObject.transform.position = heliInitialPositions[heliInitialPositionsIndex].position;
 
-        heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsAvailableIndexes.Count-1);
-        // Needs at least one free slot within the sampled range. Otherwise this loop never ends.
+        heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count);
+        // Needs at least one free slot. Otherwise this loop never ends.
         while (heliPositionsDictionary[heliPositionIndex] == false)
         {
-            heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count - 1);
+            heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count);
             Debug.Log("inside hereeeeeeeeeeeeeeeeeeeee");
         }
         
@@ -90,9 +91,10 @@ public class HelicopterMoveTo : MonoBehaviour
 
         if (isDestroyed == true)
         {
-            // Once destroyed, this helicopter's slot is marked free every frame so others can take
-            // it.
-            GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = true;
+            // Once destroyed, this helicopter's slot is marked free once so others can take it.
+            if (!isSlotReleased)
+                GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = true;
+            isSlotReleased = true;
             HeliFireDestroy.SetActive(true);
         }
 
@@ -154,20 +156,21 @@ public class HelicopterMoveTo : MonoBehaviour
         heliFireDurationTimer.Stop();
 
         // The current slot stays claimed while the new one is picked, so the helicopter cannot
-        // reselect its own position.
+        // reselect its own position unless no other slot is free.
         int prevIndex = heliPositionIndex;
         int newIndex = heliPositionIndex;
-        heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count - 1);
+        heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count);
 
-        while (heliPositionsDictionary[heliPositionIndex] == false)
+        while (heliPositionsDictionary[heliPositionIndex] == false && heliPositionsDictionary.ContainsValue(true))
         {
-            heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count - 1);
+            heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count);
         }
+        if (heliPositionsDictionary[heliPositionIndex] == false) heliPositionIndex = prevIndex;
 
         heliPositionsDictionary[prevIndex] = true;
         heliPositionsDictionary[heliPositionIndex] = false;
-        GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = false;
         GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[prevIndex] = true;
+        GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = false;
     
       
         

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class LauncherFirescriptRPG : MonoBehaviour {
+public class LauncherFireScriptRPG : MonoBehaviour {
 	public GameObject projectile;
 	public float fireRate = 1.0f;
 	public float speed = 300.0f;

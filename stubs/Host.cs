@@ -55,7 +55,7 @@ namespace UnityEngine
         /// <summary>An object outside the scene, to be cloned with Instantiate.</summary>
         public static GameObject Prefab(string name) { return new GameObject(name, false); }
 
-        /// <summary>Destroys every scene object (all marked first, then OnDestroy) and runs the scene's builder.</summary>
+        /// <summary>Destroys every scene object (all marked first, then OnDisable on the active ones and OnDestroy) and runs the scene's builder.</summary>
         public static void LoadLevel(string name)
         {
             Clear();
@@ -67,13 +67,18 @@ namespace UnityEngine
         static void Clear()
         {
             List<GameObject> old = new List<GameObject>(objects);
+            List<GameObject> live = old.FindAll(o => o.live);
             foreach (GameObject o in old) MarkDestroyed(o);
             objects.Clear();
             destroys.Clear();
             invokes.Clear();
             routines.Clear();
             Application.pending = null;
-            foreach (GameObject o in old) SendAll(o, "OnDestroy");
+            foreach (GameObject o in old)
+            {
+                if (live.Contains(o)) SendAll(o, "OnDisable");
+                SendAll(o, "OnDestroy");
+            }
         }
 
         static void MarkDestroyed(GameObject o)
@@ -173,8 +178,10 @@ namespace UnityEngine
             GameObject o = target as GameObject;
             if (o != null)
             {
+                bool live = o.live;
                 MarkDestroyed(o);
                 objects.Remove(o);
+                if (live) SendAll(o, "OnDisable");
                 SendAll(o, "OnDestroy");
                 return;
             }

@@ -92,7 +92,7 @@ public class PlayTests
         Example.Do("tap 80 420");
         Assert.True(!game.Bazooka.activeSelf && game.MiniGun.activeSelf);
 
-        LauncherFirescriptRPG rpg = new GameObject("RPG").AddComponent<LauncherFirescriptRPG>();
+        LauncherFireScriptRPG rpg = new GameObject("RPG").AddComponent<LauncherFireScriptRPG>();
         rpg.projectile = rocket;
         rpg.missileProjectile = new GameObject("Missile");
         rpg.LauncherSpawn = rpg.missileProjectile;
@@ -110,6 +110,9 @@ public class PlayTests
         Assert.Equal(5, Count("sound: enemy fire"));
         GameObject soldier = Soldiers()[0];
         Assert.Equal(0, OffPlayer(soldier), 3);
+        GameObject.Find("Player").transform.position = new Vector3(0, -2, 1000);
+        Host.Run(2);
+        Assert.Equal(495, Constants.PlayerHealth);
     }
 
     [Fact]
@@ -173,6 +176,40 @@ public class PlayTests
         Assert.Equal(1 - (500 - Constants.PlayerHealth) / 500, Bar(), 4);
         Assert.NotEqual(slot, slots.heliPositionsDictionary.Single(s => !s.Value).Key);
         Assert.True(GameObject.Find("HeliSound").GetComponent<AudioSource>().isPlaying);
+    }
+
+    /// <summary>Fails rather than hangs when a slot pick never ends.</summary>
+    static void Within(System.Action action) { Assert.True(System.Threading.Tasks.Task.Run(action).Wait(5000)); }
+
+    [Fact]
+    public void SpawnsAndMovesTakeTheLastFreeSlotAndAWreckFreesItsSlotOnce()
+    {
+        Start(2);
+        SilenceSoldiers();
+        var soldierSlots = GameObject.Find("EnemySoldierPositions").GetComponent<EnemyPositionController>().EnemySoldierInitialPositionDictionary;
+        foreach (int k in soldierSlots.Keys.ToList()) soldierSlots[k] = k == 35;
+        Within(() => { Object.Instantiate(game.Enemies); Host.Frame(); });
+        Assert.False(soldierSlots[35]);
+
+        GameObject heli = GameObject.FindGameObjectWithTag("EnemyHeli");
+        var slots = GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary;
+        int own = slots.Single(s => !s.Value).Key;
+        foreach (int k in slots.Keys.ToList()) slots[k] = k == 11;
+        Within(() => heli.SendMessage("HeliMoveToNextPosition"));
+        Assert.True(slots[own] && !slots[11]);
+        slots[own] = false;
+        Within(() => heli.SendMessage("HeliMoveToNextPosition"));
+        Assert.DoesNotContain(true, slots.Values);
+        slots[11] = true;
+        Within(() => { Object.Instantiate(heli); Host.Frame(); });
+        Assert.False(slots[11]);
+
+        heli.SendMessage("InitailaizeFullFire");
+        Host.Frame();
+        Assert.True(slots[11]);
+        slots[11] = false;
+        Host.Frame();
+        Assert.False(slots[11]);
     }
 
     [Fact]
@@ -280,9 +317,6 @@ public class PlayTests
         Start(1);
         PlayerPrefs.SetFloat(Constants.BEST_SCORE, 1000);
         Constants.PlayerHealth = 0;
-        Host.Frame();
-        Assert.Null(GameObject.Find("GameOverLayer"));
-        Constants.PlayerHealth = -1;
         Host.Run(0.1f);
         Assert.Equal("0", Text("Score"));
         Assert.Equal("1000", Text("BestScore"));
