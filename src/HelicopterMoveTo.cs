@@ -37,9 +37,7 @@ public class HelicopterMoveTo : MonoBehaviour
 
     public Transform[] heliInitialPositions;
     public bool isDestroyed = false;
-    bool isSlotReleased = false;
     bool isFiringSoundPlaying = false;
-     List<int> heliPositionsAvailableIndexes = new List<int>();
 
      Dictionary<int, bool> heliPositionsDictionary = new Dictionary<int,bool>();
     #endregion
@@ -91,10 +89,6 @@ public class HelicopterMoveTo : MonoBehaviour
 
         if (isDestroyed == true)
         {
-            // Once destroyed, this helicopter's slot is marked free once so others can take it.
-            if (!isSlotReleased)
-                GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = true;
-            isSlotReleased = true;
             HeliFireDestroy.SetActive(true);
         }
 
@@ -191,6 +185,8 @@ public class HelicopterMoveTo : MonoBehaviour
         // Stops running tweens so the wreck stops moving and no oncomplete callback restarts
         // firing.
         iTween.Stop(this.gameObject);
+        // The wreck frees its slot once, so others can take it.
+        GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = true;
         GameObject.Find("SoundManager").SendMessage("Play_HeliBlast_Sound");
         GameObject heliBlastSmoke = Instantiate(HeliDestroyBlast, this.gameObject.transform.position, transform.rotation) as GameObject;
 
