@@ -96,8 +96,7 @@ public class CivilFighterEnemyScript : MonoBehaviour {
 	{
 		
 		HUDLAYER=GameObject.Find("HUDLayer");
-        GameObject OPlayer = GameObject.FindGameObjectWithTag("Player");
-        target = OPlayer.transform;
+        target = GameObject.FindGameObjectWithTag("Player").transform;
 		MoveCompleted = true;
 		
 		
@@ -116,7 +115,6 @@ public class CivilFighterEnemyScript : MonoBehaviour {
         // Marks the slot taken. Update hands it back once the soldier is destroyed.
         GameObject.Find("EnemySoldierPositions").GetComponent<EnemyPositionController>().EnemySoldierInitialPositionDictionary[EnemyInitialPositionIndex] = false;
 
-        Vector3 test = new Vector3(EnemySoldierInitialpositions[EnemyInitialPositionIndex].position.x, EnemySoldierInitialpositions[EnemyInitialPositionIndex].position.y, EnemySoldierInitialpositions[EnemyInitialPositionIndex].position.z);
 		gameObject.transform.position = new Vector3
             (EnemySoldierInitialpositions[EnemyInitialPositionIndex].position.x,
             EnemySoldierInitialpositions[EnemyInitialPositionIndex].position.y,
@@ -207,8 +205,6 @@ public class CivilFighterEnemyScript : MonoBehaviour {
 			Vector3 Newpos = this.EnemyFirstPosition;
 			Newpos.x = Newpos.x + rx;
 			Newpos.z = Newpos.z + rz;
-			
-			float distance = Vector3.Distance(EnemyFirstPosition, Newpos);
 			
 			gameObject.transform.LookAt(Newpos);
 				

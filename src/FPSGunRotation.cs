@@ -22,8 +22,6 @@ public class FPSGunRotation : MonoBehaviour
                 {
                         for (var i = 0; i < touchCount; i++)
                         {
-                            var touch = Input.GetTouch(i);
-
                             // Every touch adds its vertical movement. A 20-pixel drag at
                             // sensitivity 0.5 adds 10 degrees.
                             rotationY += Input.GetTouch(i).deltaPosition.y * sensitivityY;

@@ -264,7 +264,7 @@ public class GameControllerScript : MonoBehaviour {
         {
             if (Enemies != null)
             {
-                GameObject clone = (GameObject)Instantiate(Enemies);
+                Instantiate(Enemies);
             }
         }
     }

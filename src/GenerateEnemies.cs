@@ -25,10 +25,8 @@ public class GenerateEnemies : MonoBehaviour
             // Schedules the next spawn fireRate seconds ahead, so with 2 one enemy appears every 2
             // seconds.
             nextEnemy = Time.time + fireRate;
-            GameObject clone;
-
             GameObject enemySpawnPosition = GameObject.Find("EnemyPosition");
-            clone = Instantiate(enemy, enemySpawnPosition.transform.position, enemySpawnPosition.transform.rotation) as GameObject;
+            Instantiate(enemy, enemySpawnPosition.transform.position, enemySpawnPosition.transform.rotation);
         }
     }
 }

@@ -15,8 +15,6 @@ public class Gun2ShootBullet : MonoBehaviour {
 	void Update () 
 	{
 
-        bool firePressed = false;
-
         if(Input.touchCount > 0)
         {
             Debug.Log("Screen touched");

@@ -77,7 +77,6 @@ public class HelicopterMoveTo : MonoBehaviour
         GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex]= false;
 
         this.gameObject.transform.LookAt(heliPositions[heliPositionIndex].position);
-        float moveSpeed = 2f;
         // Flies at 75 units per second. On arrival iTween calls LookAtPlayer by name.
         iTween.MoveTo(this.gameObject, iTween.Hash("position", heliPositions[heliPositionIndex], "EaseType", "linear", "speed", 75f, "oncomplete", "LookAtPlayer"));
         
@@ -152,7 +151,6 @@ public class HelicopterMoveTo : MonoBehaviour
         // The current slot stays claimed while the new one is picked, so the helicopter cannot
         // reselect its own position unless no other slot is free.
         int prevIndex = heliPositionIndex;
-        int newIndex = heliPositionIndex;
         heliPositionIndex = UnityEngine.Random.Range(0, heliPositionsDictionary.Count);
 
         while (heliPositionsDictionary[heliPositionIndex] == false && heliPositionsDictionary.ContainsValue(true))
@@ -188,7 +186,7 @@ public class HelicopterMoveTo : MonoBehaviour
         // The wreck frees its slot once, so others can take it.
         GameObject.Find("HeliPositions").GetComponent<HeliPositionsController>().heliPositionsDictionary[heliPositionIndex] = true;
         GameObject.Find("SoundManager").SendMessage("Play_HeliBlast_Sound");
-        GameObject heliBlastSmoke = Instantiate(HeliDestroyBlast, this.gameObject.transform.position, transform.rotation) as GameObject;
+        Instantiate(HeliDestroyBlast, this.gameObject.transform.position, transform.rotation);
 
         GameObject.Find("Broadcaster").GetComponent<EventBroadcaster>().HeliDestroyed();
 
