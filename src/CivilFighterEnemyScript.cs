@@ -238,7 +238,7 @@ public class CivilFighterEnemyScript : MonoBehaviour {
         MoveCompleted = true;
     }
 	
-	private void InitailaizeDeath()
+	private void InitializeDeath()
 	{
 		HUDLAYER.SetActive(false);
 		animation.CrossFade(anim.Death.name, 0.1f);

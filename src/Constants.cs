@@ -9,7 +9,7 @@ public class Constants : MonoBehaviour {
 	public static float PlayerHealth;
 	public static float Score;
 
-	private static int taregetNoOfLevelHelis;
+	private static int targetNoOfLevelHelis;
 	private static int noOfHelisDestroyed;
 
 	public static bool isGameOver;

@@ -10,7 +10,7 @@ public class GameControllerScript : MonoBehaviour {
 
     public float Score=0;
     public float BestScore = 0;
-	public int taregetNoOfLevelHelis;
+	public int targetNoOfLevelHelis;
     public int TargetNoOfLevelEnemies;
     public int TargetNoOfLevelTanks;
 	public int noOfHelisDestroyed;
@@ -126,7 +126,7 @@ public class GameControllerScript : MonoBehaviour {
         Constants.TimeForWave -= Time.deltaTime;
 
         EnemyKilledText.text = "Enemy :" + NoOfEnemiesDestroyed + "/" + TargetNoOfLevelEnemies;
-        HeliDestroyedText.text = "Heli :" + noOfHelisDestroyed + "/"+taregetNoOfLevelHelis;
+        HeliDestroyedText.text = "Heli :" + noOfHelisDestroyed + "/"+targetNoOfLevelHelis;
         TanksDestroyedText.text = "Tanks :" + noofTanksDestroyed + "/" + TargetNoOfLevelTanks;
         if (Input.GetKeyDown(KeyCode.Escape))
         {
@@ -143,7 +143,7 @@ public class GameControllerScript : MonoBehaviour {
 		}
         // Completion needs every counter to equal its target exactly. IsLevelCompleted stops this
         // from triggering again while the completion screen plays out.
-        if (Constants.PlayerHealth > 0 && !Constants.IsLevelCompleted && (noOfHelisDestroyed == taregetNoOfLevelHelis) && (noofTanksDestroyed == TargetNoOfLevelTanks) && (NoOfEnemiesDestroyed == TargetNoOfLevelEnemies))
+        if (Constants.PlayerHealth > 0 && !Constants.IsLevelCompleted && (noOfHelisDestroyed == targetNoOfLevelHelis) && (noofTanksDestroyed == TargetNoOfLevelTanks) && (NoOfEnemiesDestroyed == TargetNoOfLevelEnemies))
 		{
 
             Constants.IsLevelCompleted = true;
@@ -187,14 +187,14 @@ public class GameControllerScript : MonoBehaviour {
         // A LevelCount outside 1 to 10 keeps whatever targets were set before.
         if (Constants.LevelCount == 1)
         {
-            taregetNoOfLevelHelis = 0;
+            targetNoOfLevelHelis = 0;
             TargetNoOfLevelTanks = 0;
             TargetNoOfLevelEnemies = 5;
             Constants.TimeForWave = 300;
         }
         if (Constants.LevelCount == 2)
         {
-            taregetNoOfLevelHelis = 1;
+            targetNoOfLevelHelis = 1;
             TargetNoOfLevelTanks = 0;
             TargetNoOfLevelEnemies = 7;
             Constants.TimeForWave = 300;
@@ -202,56 +202,56 @@ public class GameControllerScript : MonoBehaviour {
         }
         if (Constants.LevelCount == 3)
         {
-            taregetNoOfLevelHelis = 1;
+            targetNoOfLevelHelis = 1;
             TargetNoOfLevelTanks = 1;
             TargetNoOfLevelEnemies = 8;
             Constants.TimeForWave = 240;
         }
         if (Constants.LevelCount == 4)
         {
-            taregetNoOfLevelHelis = 2;
+            targetNoOfLevelHelis = 2;
             TargetNoOfLevelTanks = 2;
             TargetNoOfLevelEnemies = 10;
             Constants.TimeForWave = 240;
         }
         if (Constants.LevelCount == 5)
         {
-            taregetNoOfLevelHelis = 3;
+            targetNoOfLevelHelis = 3;
             TargetNoOfLevelTanks = 2;
             TargetNoOfLevelEnemies = 12;
             Constants.TimeForWave = 240;
         }
         if (Constants.LevelCount == 6)
         {
-            taregetNoOfLevelHelis = 3;
+            targetNoOfLevelHelis = 3;
             TargetNoOfLevelTanks = 3;
             TargetNoOfLevelEnemies = 15;
             Constants.TimeForWave = 240;
         }
         if (Constants.LevelCount == 7)
         {
-            taregetNoOfLevelHelis = 5;
+            targetNoOfLevelHelis = 5;
             TargetNoOfLevelTanks = 2;
             TargetNoOfLevelEnemies = 18;
             Constants.TimeForWave = 300;
         }
         if (Constants.LevelCount == 8)
         {
-            taregetNoOfLevelHelis = 5;
+            targetNoOfLevelHelis = 5;
             TargetNoOfLevelTanks = 3;
             TargetNoOfLevelEnemies = 20;
             Constants.TimeForWave = 300;
         }
         if (Constants.LevelCount == 9)
         {
-            taregetNoOfLevelHelis = 6;
+            targetNoOfLevelHelis = 6;
             TargetNoOfLevelTanks = 2;
             TargetNoOfLevelEnemies = 25;
             Constants.TimeForWave = 300;
         }
         if (Constants.LevelCount == 10)
         {
-            taregetNoOfLevelHelis = 7;
+            targetNoOfLevelHelis = 7;
             TargetNoOfLevelTanks = 3;
             TargetNoOfLevelEnemies = 30;
             Constants.TimeForWave = 300;
@@ -288,7 +288,7 @@ public class GameControllerScript : MonoBehaviour {
     
     public void CheckLevelCompleted()
     {
-        if (Constants.PlayerHealth > 0 && noOfHelisDestroyed == taregetNoOfLevelHelis)
+        if (Constants.PlayerHealth > 0 && noOfHelisDestroyed == targetNoOfLevelHelis)
         {
 
             Constants.IsLevelCompleted = true;

@@ -134,7 +134,7 @@ public class HeliAI : MonoBehaviour {
         return timer;
     }
 
-    private void InitailaizeFullFire()
+    private void InitializeFullFire()
     {
         // Setting isDestroyed stops all Update behaviour. The blast effect is removed after 2
         // seconds.

@@ -15,7 +15,7 @@ public class HeliSound : MonoBehaviour
     {
         // The loop keeps playing until the destroyed count reaches the level target. After that it
         // is stopped every frame.
-        if (Gamecontroller.noOfHelisDestroyed < Gamecontroller.taregetNoOfLevelHelis)
+        if (Gamecontroller.noOfHelisDestroyed < Gamecontroller.targetNoOfLevelHelis)
         {
             Debug.Log("coming inside audio play ");
             if (!audio.isPlaying)

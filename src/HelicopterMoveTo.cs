@@ -175,7 +175,7 @@ public class HelicopterMoveTo : MonoBehaviour
         HeliFireDamage.SetActive(true);
     }
 
-    private void InitailaizeFullFire()
+    private void InitializeFullFire()
     {
         HeliFireDamage.SetActive(false);
         isDestroyed = true;

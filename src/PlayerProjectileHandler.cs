@@ -23,7 +23,7 @@ public class PlayerProjectileHandler : MonoBehaviour
             if (soldier.SoldierHealth <= 0 && !soldier.isDestroyed)
             {
                 soldier.isDestroyed = true;
-                target.SendMessage("InitailaizeDeath");
+                target.SendMessage("InitializeDeath");
                 Object.Destroy(target, 2.0f);
             }
         }
@@ -39,7 +39,7 @@ public class PlayerProjectileHandler : MonoBehaviour
                 }
                 if (heli.Health <= 0)
                 {
-                    target.SendMessage("InitailaizeFullFire");
+                    target.SendMessage("InitializeFullFire");
                 }
             }
             HeliAI heliAI = target.GetComponent<HeliAI>();
@@ -48,7 +48,7 @@ public class PlayerProjectileHandler : MonoBehaviour
                 heliAI.Health--;
                 if (heliAI.Health <= 0)
                 {
-                    target.SendMessage("InitailaizeFullFire");
+                    target.SendMessage("InitializeFullFire");
                 }
             }
         }

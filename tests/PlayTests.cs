@@ -204,7 +204,7 @@ public class PlayTests
         Within(() => { Object.Instantiate(heli); Host.Frame(); });
         Assert.False(slots[11]);
 
-        heli.SendMessage("InitailaizeFullFire");
+        heli.SendMessage("InitializeFullFire");
         Host.Frame();
         Assert.True(slots[11]);
         slots[11] = false;
@@ -398,7 +398,7 @@ public class PlayTests
         for (int level = 1; level <= 10; level++)
         {
             Start(level);
-            Assert.Equal(helis[level - 1], game.taregetNoOfLevelHelis);
+            Assert.Equal(helis[level - 1], game.targetNoOfLevelHelis);
             Assert.Equal(tanks[level - 1], game.TargetNoOfLevelTanks);
             Assert.Equal(soldiers[level - 1], game.TargetNoOfLevelEnemies);
             Assert.InRange(Constants.TimeForWave, seconds[level - 1] - 0.1f, seconds[level - 1]);
