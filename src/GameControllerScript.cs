@@ -29,7 +29,7 @@ public class GameControllerScript : MonoBehaviour {
 	public GameObject prefab_timer;
 	private Timer BloodScreenTimer;
 	
-	// Gun Types - Gun Stiker
+	// Gun Types - Gun Striker
 	public int TotalLaunchersAvailable = 3;
 	public GameObject LauncherMissile;
 	public GameObject Bazooka;

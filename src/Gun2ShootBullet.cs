@@ -28,9 +28,9 @@ public class Gun2ShootBullet : MonoBehaviour {
     public void Fire()
     {
         GameObject.Find("SoundManager").SendMessage("PlayPlayerGunSound");
-        GameObject LaserBulletSpawn = GameObject.Find("M4GunBulletSpawn");
+        GameObject bulletSpawn = GameObject.Find("M4GunBulletSpawn");
         // Spawn point comes from M4GunBulletSpawn, but the bullet takes this object's rotation.
-        GameObject playerBullet = Instantiate(projectile, LaserBulletSpawn.transform.position, transform.rotation) as GameObject;
+        GameObject playerBullet = Instantiate(projectile, bulletSpawn.transform.position, transform.rotation) as GameObject;
         // Velocity points along the bullet's local negative z axis, so a speed of 100 moves it 100
         // units per second.
         playerBullet.rigidbody.velocity = playerBullet.transform.TransformDirection(new Vector3(0, 0, -speed));

@@ -13,7 +13,7 @@ public class HealthBarManager : MonoBehaviour
             // Helicopter, soldier and tank hits all shrink the bar, each by its own damage factor.
             EventBroadcaster.BulletCollidingPlayer += ManageHealthBar;
             EventBroadcaster.SoldierBulletCollidingPlayerEvent += ManageHealthBar;
-            EventBroadcaster.TankBulletCollidingPlayerEvent += ManageHealthBar2;
+            EventBroadcaster.TankBulletCollidingPlayerEvent += ManageHealthBarOnTankHit;
     }
 
     // Update is called once per frame
@@ -26,7 +26,7 @@ public class HealthBarManager : MonoBehaviour
     {
         EventBroadcaster.BulletCollidingPlayer -= ManageHealthBar;
         EventBroadcaster.SoldierBulletCollidingPlayerEvent -= ManageHealthBar;
-        EventBroadcaster.TankBulletCollidingPlayerEvent -= ManageHealthBar2;
+        EventBroadcaster.TankBulletCollidingPlayerEvent -= ManageHealthBarOnTankHit;
     }
     public void ManageHealthBar()
     {
@@ -48,7 +48,7 @@ public class HealthBarManager : MonoBehaviour
 
         }
     }
-        public void ManageHealthBar2()
+        public void ManageHealthBarOnTankHit()
         {
             float scaleFactor = Constants.TankBulletHitPlayerHealthFactor / Constants.playerTotalHealth;
             if (HealthBar)

@@ -14,7 +14,7 @@ public class HeliAI : MonoBehaviour {
     
     bool isfiring = false;
     
-    #region Hodler
+    #region Holders
 
     public GameObject prefab_timer;
     private Timer heliFireTimer;

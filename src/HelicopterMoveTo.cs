@@ -22,7 +22,7 @@ public class HelicopterMoveTo : MonoBehaviour
 
     private bool isHeliFiring;
 
-    #region Helders
+    #region Holders
 
     public GameObject prefab_timer;
 
@@ -105,10 +105,10 @@ public class HelicopterMoveTo : MonoBehaviour
 
                 if (heliFireTimer.Toggle())
                 {
-                    GameObject newheliPosition = Instantiate(heliBulletPrefeb, helispawn.transform.position, this.transform.rotation) as GameObject;
+                    GameObject newHeliBullet = Instantiate(heliBulletPrefeb, helispawn.transform.position, this.transform.rotation) as GameObject;
                     // Each bullet is tweened to the player's position at spawn time and arrives in
                     // 0.5 seconds.
-                    iTween.MoveTo(newheliPosition, iTween.Hash("position", Player.position, "EaseType", "linear", "time", 0.5f));
+                    iTween.MoveTo(newHeliBullet, iTween.Hash("position", Player.position, "EaseType", "linear", "time", 0.5f));
 
                 }
 
