@@ -74,13 +74,13 @@ public class HeliAI : MonoBehaviour {
 					transform.LookAt(new Vector3(Target.transform.position.x,Target.transform.position.y,Target.transform.position.z));
 
                     heliFireTimer.StartTimer();
-                    // Each fire-timer toggle costs the player one health point. It raises the
-                    // soldier-bullet event so the health bar shrinks too.
+                    // Each fire-timer toggle costs the player HeliBulletHitPlayerHealthFactor. It raises
+                    // the soldier-bullet event so the health bar shrinks too.
                     if (heliFireTimer.Toggle() == true)
                     {
                         GameObject.Find("SoundManager").SendMessage("PlayHeliGunSound");
                       
-                        Constants.PlayerHealth -= 1;
+                        Constants.PlayerHealth -= Constants.HeliBulletHitPlayerHealthFactor;
                         GameObject.Find("Broadcaster").GetComponent<EventBroadcaster>().SoldierBulletCollidePlayer();
 
                     }
