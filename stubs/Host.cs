@@ -67,7 +67,7 @@ namespace UnityEngine
         static void Clear()
         {
             List<GameObject> old = new List<GameObject>(objects);
-            List<GameObject> live = old.FindAll(o => o.live);
+            HashSet<GameObject> live = new HashSet<GameObject>(old.FindAll(o => o.live));
             foreach (GameObject o in old) MarkDestroyed(o);
             objects.Clear();
             destroys.Clear();
